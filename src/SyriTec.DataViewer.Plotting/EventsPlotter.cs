@@ -1,0 +1,72 @@
+using SyriTec.DataViewer.Common;
+using SyriTec.DataViewer.Common.BulkDataResultModels;
+using SyriTec.DataViewer.Common.Enums;
+using SyriTec.DataViewer.Common.Utilities;
+using NodaTime;
+using ScottPlot;
+using ScottPlot.AxisPanels;
+
+namespace SyriTec.DataViewer.Plotting;
+
+public class EventsPlotter : PlotterBase
+{
+    public Plot CreatePrintableScatterPlot(List<AlarmPriorityPlotDataPoint> alarmData, DateTime start, DateTime end, DateTimeZone labelTimeZone, DateTime? ImplantDate, DateTimeZone ImplantDateTimeZone)
+    {
+        var plot = new Plot();
+        PlotBarChart(plot, alarmData, start, end, labelTimeZone, ImplantDate, ImplantDateTimeZone, smallPadding: false);
+        Scale(plot, start, end, labelTimeZone, ImplantDate, ImplantDateTimeZone, allowFixedAxes: true);
+        return plot;
+    }
+
+    public void PlotBarChart(Plot plot, List<AlarmPriorityPlotDataPoint> data, DateTime start, DateTime end, DateTimeZone labelTimeZone, DateTime? ImplantDate, DateTimeZone ImplantDateTimeZone, Theme theme = Theme.Light, bool smallPadding = false)
+    {
+        plot.Clear();
+        StylePlot(plot, start, end, labelTimeZone, ImplantDate, ImplantDateTimeZone, theme, smallPadding);
+        var bars2 = GetBarArray(data, start, end);
+        plot.Add.Bars(bars2);
+
+        plot.Axes.Left.Label.Text = "Count";
+    }
+
+    protected override void StyleAxis(IAxis axis, Theme theme, bool smallPadding)
+    {
+        base.StyleAxis(axis, theme, smallPadding);
+        if (axis is DateTimeXAxis)
+        {
+            axis.TickLabelStyle.ForeColor = Transparent;
+        }
+        else
+        {
+            axis.MajorTickStyle.Color = Transparent;
+            axis.MinorTickStyle.Color = Transparent;
+        }
+    }
+
+    private Bar[] GetBarArray(List<AlarmPriorityPlotDataPoint> data, DateTime startDate, DateTime endDate)
+    {
+        var bars = data.Select(o => new Bar
+        {
+            FillColor = Color.FromColor(o.AlarmPriority.GetThemedColor()),
+            BorderLineWidth = 0,
+            Position = (o.StartDate + (o.EndDate - o.StartDate) / 2).ToOADate(),
+            Size = GetWidth(startDate, endDate),
+            ValueBase = data
+                .Where(adp => (adp.StartDate == o.StartDate) && (adp.AlarmPriority.GetPriorityOrder() < o.AlarmPriority.GetPriorityOrder()))
+                .Sum(adp => adp.Count),
+            Value = data
+                .Where(adp => (adp.StartDate == o.StartDate) && (adp.AlarmPriority.GetPriorityOrder() < o.AlarmPriority.GetPriorityOrder()))
+                .Sum(adp => adp.Count) + o.Count,
+            BorderColor = Transparent,
+        })
+            .ToList()
+            .OrderBy(o => o.Position)
+            .ToArray();
+
+        return bars;
+    }
+
+    private double GetWidth(DateTime startDate, DateTime endDate)
+    {
+        return 0.8 * ((endDate.ToOADate() - startDate.ToOADate())  / DataPointUtilities.NoAlarmDataPoints);
+    }
+}

@@ -10,7 +10,7 @@ public class AxisInfo
         _seriesConfiguredMin = axis.Min;
         _seriesConfiguredMax = axis.Max;
         Axis = axis;
-        Name = units;
+        AddUnits(units);
         IsLeft = isLeft;
     }
 

@@ -14,7 +14,7 @@ public class EventsPlotter : PlotterBase
     {
         var plot = new Plot();
         PlotBarChart(plot, alarmData, start, end, labelTimeZone, ImplantDate, ImplantDateTimeZone, smallPadding: false);
-        Scale(plot, start, end, labelTimeZone, ImplantDate, ImplantDateTimeZone, allowFixedAxes: true);
+        Scale(plot, start, end, labelTimeZone, ImplantDate, ImplantDateTimeZone, autoScaleYAxis: true);
         return plot;
     }
 
@@ -47,7 +47,7 @@ public class EventsPlotter : PlotterBase
         var bars = data.Select(o => new Bar
         {
             FillColor = Color.FromColor(o.AlarmPriority.GetThemedColor()),
-            BorderLineWidth = 0,
+            LineWidth = 0,
             Position = (o.StartDate + (o.EndDate - o.StartDate) / 2).ToOADate(),
             Size = GetWidth(startDate, endDate),
             ValueBase = data
@@ -56,7 +56,7 @@ public class EventsPlotter : PlotterBase
             Value = data
                 .Where(adp => (adp.StartDate == o.StartDate) && (adp.AlarmPriority.GetPriorityOrder() < o.AlarmPriority.GetPriorityOrder()))
                 .Sum(adp => adp.Count) + o.Count,
-            BorderColor = Transparent,
+            LineColor = Transparent,
         })
             .ToList()
             .OrderBy(o => o.Position)

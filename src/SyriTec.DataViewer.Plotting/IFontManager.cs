@@ -1,0 +1,9 @@
+using SkiaSharp;
+
+namespace SyriTec.DataViewer.Plotting;
+
+public interface IFontManager
+{
+    Task LoadFonts();
+    SKTypeface GetSKTypeface();
+}

@@ -10,6 +10,7 @@ using SyriTec.DataViewer.Plotting;
 using Color = System.Drawing.Color;
 
 string outputFolder = args.Length > 0 ? args[0] : ".";
+Directory.CreateDirectory(outputFolder);
 DateTimeZone zone = DateTimeZoneProviders.Tzdb[args.Length > 1 ? args[1] : "Europe/Berlin"];
 DateTime start = new(2026, 3, 1, 0, 0, 0, DateTimeKind.Utc);
 DateTime end = start.AddDays(1);

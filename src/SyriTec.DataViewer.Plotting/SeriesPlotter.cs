@@ -134,7 +134,7 @@ namespace SyriTec.DataViewer.Plotting
         {
             // remove sub/sup tags
             string unit = SupSubTag().Replace(series.Series.Units.Name, "");
-            AxisInfo? info = existingAxes.SingleOrDefault(o => o.Matches(series));
+            AxisInfo? info = existingAxes.FirstOrDefault(o => o.Matches(series));
 
             // create new axis if needed, with its style, min/max and label text
             if (info is null)
@@ -152,7 +152,7 @@ namespace SyriTec.DataViewer.Plotting
                     axis.Label.Text = series.Name;
                 }
                 axis.Min = series.MinPlotLimit ?? default;
-                axis.Max = series.MaxPlotLimit ?? default;
+                axis.Max = series.MaxPlotLimit ?? double.NaN;
                 StyleAxis(axis, theme, smallPadding);
                 info = new AxisInfo(axis, unit, leftAxis);
                 existingAxes.Add(info);

@@ -14,7 +14,7 @@ public class SeriesPlotterTests
     internal static readonly DateTime Start = new(2026, 3, 1, 0, 0, 0, DateTimeKind.Utc);
     internal static readonly DateTimeZone Berlin = DateTimeZoneProviders.Tzdb["Europe/Berlin"];
 
-    internal static DataPlotSeriesModel Series(string name, string units, double min, double max, TrendDisplayType displayType = TrendDisplayType.Mean) => new()
+    internal static DataPlotSeriesModel Series(string name, string units, double? min, double? max, TrendDisplayType displayType = TrendDisplayType.Mean) => new()
     {
         Name = name,
         Series = new() { Units = new() { Name = units } },
@@ -68,6 +68,25 @@ public class SeriesPlotterTests
         Assert.Equal((0d, 10d), (right.Min, right.Max));
         Assert.Equal(right, lines[0].Axes.YAxis);
         Assert.Equal((Start.ToOADate(), Start.AddDays(1).ToOADate()), (plot.Axes.Bottom.Min, plot.Axes.Bottom.Max));
+    }
+
+    [Fact]
+    public void SeriesWithoutMaxPlotLimitScalesToItsDataAndOneWithoutLimitsSharesTheFirstAxis()
+    {
+        var data = new Dictionary<DataPlotSeriesModel, BulkDataResult>
+        {
+            [Series("Rate", "bpm", 1, null)] = Realtime(1, 2),
+            [Series("Flow", "l/min", 0, 10)] = Realtime(1, 2),
+            [Series("Pressure", "mmHg", 40, 120)] = Realtime(1, 2),
+            [Series("Rate 2", "bpm", null, null)] = Realtime(3, 4),
+        };
+
+        Plot plot = new SeriesPlotter().CreatePrintableScatterPlot(data, Start, Start.AddDays(1), Berlin, null, Berlin);
+        plot.ToSvg();
+
+        Assert.Equal(3, plot.Axes.GetYAxes().Count());
+        Assert.Equal(plot.Axes.Left, plot.GetPlottables<Scatter>().Last().Axes.YAxis);
+        Assert.True(plot.Axes.Left.Min <= 1 && plot.Axes.Left.Max >= 4);
     }
 
     [Theory]

@@ -26,7 +26,7 @@ namespace SyriTec.DataViewer.Plotting
 
             // clear existing rules and then add our rule.
             plot.Axes.Rules.Clear();
-            plot.Axes.Rules.Add(new DateTimeZoomLimits(plot.Axes.Bottom, TimeSpan.FromMilliseconds(500), TimeSpan.FromDays(2 * 366)));
+            plot.Axes.Rules.Add(new DateTimeZoomLimits(plot.Axes.Bottom, TimeSpan.FromMilliseconds(SyritecPlotterLayoutConstants.MinZoomLimitMillis), TimeSpan.FromDays(SyritecPlotterLayoutConstants.MaxZoomLimitDays)));
         }
 
         public virtual void StylePlot(Plot plot, DateTime startDate, DateTime endDate, DateTimeZone labelTimeZone, DateTime? ImplantDate, DateTimeZone ImplantDateTimeZone, Theme theme = Theme.Light, bool smallPadding = false)
@@ -38,7 +38,9 @@ namespace SyriTec.DataViewer.Plotting
 
         protected virtual void StylePlot(Plot plot, bool smallPadding)
         {
-            plot.Layout.Fixed(smallPadding ? new PixelPadding(80, 60, 60, 10) : new PixelPadding(100, 100, 60, 10));
+            plot.Layout.Fixed(smallPadding
+                ? new PixelPadding(SyritecPlotterLayoutConstants.SmallLeftPadding, SyritecPlotterLayoutConstants.SmallRightPadding, SyritecPlotterLayoutConstants.SmallBottomPadding, SyritecPlotterLayoutConstants.SmallTopPadding)
+                : new PixelPadding(SyritecPlotterLayoutConstants.LeftPadding, SyritecPlotterLayoutConstants.RightPadding, SyritecPlotterLayoutConstants.BottomPadding, SyritecPlotterLayoutConstants.TopPadding));
             plot.DataBackground.Color = Transparent;
             plot.FigureBackground.Color = Transparent;
             plot.Legend.IsVisible = false;
@@ -55,14 +57,14 @@ namespace SyriTec.DataViewer.Plotting
         protected virtual void StyleAxis(IAxis axis, Theme theme, bool smallPadding)
         {
             axis.FrameLineStyle.Width = 0;
-            axis.FrameLineStyle.Color = new Color(255, 255, 255, 0);
+            axis.FrameLineStyle.Color = Transparent;
 
             Color tickColor = Color.FromColor(theme.GetAxisColor());
             axis.MinorTickStyle.Color = Transparent;
             axis.MajorTickStyle.Color = tickColor;
             axis.TickLabelStyle.ForeColor = tickColor;
-            axis.TickLabelStyle.FontSize = (float)(smallPadding ? 10 : 12);
-            axis.Label.FontSize = (float)(smallPadding ? 10 : 12);
+            axis.TickLabelStyle.FontSize = smallPadding ? 10 : 12;
+            axis.Label.FontSize = smallPadding ? 10 : 12;
             axis.Label.ForeColor = tickColor;
         }
 

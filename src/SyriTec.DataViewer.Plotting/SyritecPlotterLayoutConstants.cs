@@ -22,6 +22,7 @@ public static class SyritecPlotterLayoutConstants
     private const int FullHeight = 500;
     private const int CompactHeight = 320;
     private const int MobileHeight = 220;
+    private const int PlotActionsHeight = 70;
 
     public static int GetTotalHeight(bool isMobile, bool isCompact)
     {
@@ -30,7 +31,6 @@ public static class SyritecPlotterLayoutConstants
     
     public static int GetDrawingSurfaceHeight(bool isMobile, bool isCompact)
     {
-        int PlotActionsHeight = 70;
-        return GetTotalHeight(isMobile, isCompact) - (isMobile ? PlotActionsHeight : PlotActionsHeight);
+        return GetTotalHeight(isMobile, isCompact) - PlotActionsHeight;
     }
 }

@@ -22,8 +22,7 @@ public class EventsPlotter : PlotterBase
     {
         plot.Clear();
         StylePlot(plot, start, end, labelTimeZone, ImplantDate, ImplantDateTimeZone, theme, smallPadding);
-        var bars2 = GetBarArray(data, start, end);
-        plot.Add.Bars(bars2);
+        plot.Add.Bars(GetBarArray(data, start, end));
 
         plot.Axes.Left.Label.Text = "Count";
     }
@@ -44,7 +43,7 @@ public class EventsPlotter : PlotterBase
 
     private Bar[] GetBarArray(List<AlarmPriorityPlotDataPoint> data, DateTime startDate, DateTime endDate)
     {
-        var bars = data.Select(o => new Bar
+        return data.Select(o => new Bar
         {
             FillColor = Color.FromColor(o.AlarmPriority.GetThemedColor()),
             LineWidth = 0,
@@ -61,8 +60,6 @@ public class EventsPlotter : PlotterBase
             .ToList()
             .OrderBy(o => o.Position)
             .ToArray();
-
-        return bars;
     }
 
     private double GetWidth(DateTime startDate, DateTime endDate)

@@ -74,7 +74,7 @@ namespace SyriTec.DataViewer.Plotting
                 double[] maxValues = trendData.Select(o => o.Max).ToArray();
                 FillY f = plot.Add.FillY(xValues, minValues, maxValues);
 
-                AxisInfo? info = GetOrAddMatchingAxisForSeries(plot, series, axesInfos, theme, smallPadding);
+                AxisInfo info = GetOrAddMatchingAxisForSeries(plot, series, axesInfos, theme, smallPadding);
 
                 f.Axes.YAxis = info.Axis;
                 f.Axes.XAxis = plot.Axes.Bottom;
@@ -100,7 +100,7 @@ namespace SyriTec.DataViewer.Plotting
                 Scatter s = plot.Add.Scatter(xValues, yValues.ToArray());
                 s.LegendText = series.Name;
 
-                AxisInfo? info = GetOrAddMatchingAxisForSeries(plot, series, axesInfos, theme, smallPadding);
+                AxisInfo info = GetOrAddMatchingAxisForSeries(plot, series, axesInfos, theme, smallPadding);
 
                 s.Axes.YAxis = info.Axis;
                 s.Axes.XAxis = plot.Axes.Bottom;
@@ -121,7 +121,7 @@ namespace SyriTec.DataViewer.Plotting
                 Scatter s = plot.Add.Scatter(xValues, yValues);
                 s.LegendText = series.Name;
 
-                AxisInfo? info = GetOrAddMatchingAxisForSeries(plot, series, axesInfos, theme, smallPadding);
+                AxisInfo info = GetOrAddMatchingAxisForSeries(plot, series, axesInfos, theme, smallPadding);
 
                 s.Axes.YAxis = info.Axis;
                 s.Axes.XAxis = plot.Axes.Bottom;

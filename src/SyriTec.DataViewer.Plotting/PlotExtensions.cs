@@ -14,7 +14,7 @@ public static partial class PlotExtensions
         plot.Render(skCanvas, width, height);
         var skPicture = pictureRecorder.EndRecording();
         using var stream = new MemoryStream(5000);
-        skPicture.ToSvg(stream, new SKColor(255, 255, 255), 1f, 1f);
+        skPicture.ToSvg(stream, SKColors.White, 1f, 1f);
         stream.Seek(0, SeekOrigin.Begin);
         using var reader = new StreamReader(stream, null, true, -1, true);
         return reader.ReadToEnd();
